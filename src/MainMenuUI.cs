@@ -208,6 +208,12 @@ public class MainMenuUI : MonoBehaviour, IRewardedVideoAdListener
         SplashUpDown.startTimer = true;
     }
 
+    public void LoadLVL(string name)
+    {
+        SplashUpDown.LoadedScene = name;
+        SplashUpDown.startTimer = true;
+    }
+
     public void OpenLVL()
     {
         Reset();
@@ -312,9 +318,11 @@ public class MainMenuUI : MonoBehaviour, IRewardedVideoAdListener
     }
     public void OpenYoutube()
     {
+        Application.OpenURL("https://www.youtube.com/channel/example");
     }
     public void OpenSAAPART()
     {
+        Application.OpenURL("https://play.google.com/store/apps/dev?id=example");
     }
     public void SetMoneyBTN()
     {

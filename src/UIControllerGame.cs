@@ -148,6 +148,11 @@ public class UIControllerGame : MonoBehaviour
 		}
 	}
 
+	public void StartGame ()
+	{
+		isGameStart = true;
+	}
+
 	public void StopGame ()
 	{
 		isGameStart = false;

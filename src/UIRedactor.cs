@@ -41,13 +41,20 @@ public class UIRedactor : MonoBehaviour {
 
 				Bottom.SetInteger ("BottomState", 0);
 				Top.SetInteger ("TopState", 1);
-				// TopUpDown is reset to unflipped even though Top opens here, unlike the plain
-				// open path.
-				TopUpDown.transform.localScale = new Vector3 (1, 1, 1);
+				TopUpDown.transform.localScale = new Vector3 (1, -1, 1);
 				BottomUpDown.transform.localScale = new Vector3 (1, 1, 1);
 
 			}
 		}
+	}
+
+	/// <summary>
+	/// A catalogue button hands its object's id to RedactorPanelCells.
+	/// </summary>
+	public void SetIds(int id)
+	{
+		RedactorPanelCells.Ids = id;
+		RedactorPanelCells.IsReading = true;
 	}
 
 	public void OpenCloseBottom()
