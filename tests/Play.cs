@@ -36,5 +36,11 @@ public abstract class Play : IDisposable
         foreach (string command in commands) host.Run(command);
     }
 
-    public void Dispose() => Directory.Delete(folder, true);
+    /// <summary>Ends the test's scene before its folder goes.</summary>
+    public void Dispose()
+    {
+        foreach (GameObject g in Engine.Objects.ToArray()) UnityEngine.Object.Destroy(g);
+        host.Frame();
+        Directory.Delete(folder, true);
+    }
 }
