@@ -54,7 +54,9 @@ public static class Scenes
         gun.timeMax = 0.5f;
         gun.StartCast = 1;
         gun.EndCast = 20;
-        Explosive(Make("TNT", null, 5, -0.5f));
+        GameObject tnt = Make("TNT", null, 5, -0.5f);
+        tnt.AddComponent<BoxCollider2D>();
+        Explosive(tnt);
         PorshenControll piston = Add<PorshenControll>("Piston", null, -5, -1);
         piston.Porshen = Make("Porshen", piston.transform, 0, 1);
         piston.Porshen.AddComponent<BoxCollider2D>();

@@ -143,7 +143,7 @@ public class LevelTests : Play
         Assert.False(Shown("ShootAnim"));
 
         host.Load("LVL1");
-        Run("move Stickman 0 10", "StartGame", "wait 2");
+        Run("move Stickman 0 10", "move TNT 5 1", "StartGame", "wait 2");
         Assert.Equal((0, 0), (Count("Bullet(Clone)"), Count("GunBullet(Clone)")));
     }
 
