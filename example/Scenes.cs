@@ -46,14 +46,8 @@ public static class Scenes
     public static void Level()
     {
         PlaySide("LVL1", Make("Canvas").transform);
-        Turret(Add<Turel>("Turel", null, 10, 1));
-        TurelGun gun = Add<TurelGun>("TurelGun", null, -10, 2);
-        gun.bullet = Resources.Register(Make("GunBullet")).transform;
-        Fill(gun);
-        gun.MaxShoot = 3;
-        gun.timeMax = 0.5f;
-        gun.StartCast = 1;
-        gun.EndCast = 20;
+        Turret(Add<Turel>("Turel", null, 10, 1), "Bullet");
+        Turret(Add<TurelGun>("TurelGun", null, -10, 2), "GunBullet");
         GameObject tnt = Make("TNT", null, 5, -0.5f);
         tnt.AddComponent<BoxCollider2D>();
         Explosive(tnt);
@@ -91,7 +85,7 @@ public static class Scenes
         GameObject tnt = Make("RedTNT");
         Explosive(tnt);
         Turel turel = Add<Turel>("RedTurel");
-        Turret(turel);
+        Turret(turel, "Bullet");
         cells.Prefabs = new[] { Placeable(box), Placeable(tnt), Placeable(turel.gameObject) };
         cells.Obj = cells.Prefabs.Select(p => p.GetComponent<SpriteRenderer>().sprite).ToArray();
         Add<SaverLoader>("SaverLoader");
@@ -141,15 +135,16 @@ public static class Scenes
         return Host.Find("UPBody");
     }
 
-    /// <summary>Its sight line runs back along its right axis through x = 9 to -10.</summary>
-    static void Turret(Turel turel)
+    /// <summary>A Turel or TurelGun whose sight line runs from 1 to 20 units from its Spawn: Turel's
+    /// backward, TurelGun's forward.</summary>
+    static void Turret(dynamic turret, string bullet)
     {
-        turel.bullet = Resources.Register(Make("Bullet")).transform;
-        Fill(turel);
-        turel.MaxShoot = 3;
-        turel.timeMax = 0.5f;
-        turel.StartCast = 1;
-        turel.EndCast = 20;
+        turret.bullet = Resources.Register(Make(bullet)).transform;
+        Fill(turret);
+        turret.MaxShoot = 3;
+        turret.timeMax = 0.5f;
+        turret.StartCast = 1;
+        turret.EndCast = 20;
     }
 
     static void Explosive(GameObject tnt) =>
