@@ -59,18 +59,25 @@ public class Host
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return !Quit;
         float F(int i) => float.Parse(w[i], CultureInfo.InvariantCulture);
-        switch (w[0])
+        try
         {
-            case "quit": Quit = true; break;
-            case "wait": Wait(F(1)); break;
-            case "click": Click(F(1), F(2)); break;
-            case "drag": Drag(F(1), F(2), F(3), F(4)); break;
-            case "hit": Hit(w[1], F(2), w.Length > 3 && w[3] == "ground"); break;
-            case "move": Find(w[1]).transform.position = new Vector3(F(2), F(3), 0); Frame(); break;
-            case "slide": Get<Slider>(w[1]).value = F(2); Frame(); break;
-            case "ad": Appodeal.cache(Appodeal.INTERSTITIAL | 128); Frame(); break;
-            case "show": Console.Write(Show()); break;
-            default: Press(w[0], w.Length > 1 ? w[1] : null); break;
+            switch (w[0])
+            {
+                case "quit": Quit = true; break;
+                case "wait": Wait(F(1)); break;
+                case "click": Click(F(1), F(2)); break;
+                case "drag": Drag(F(1), F(2), F(3), F(4)); break;
+                case "hit": Hit(w[1], F(2), w.Length > 3 && w[3] == "ground"); break;
+                case "move": Find(w[1]).transform.position = new Vector3(F(2), F(3), 0); Frame(); break;
+                case "slide": Get<Slider>(w[1]).value = F(2); Frame(); break;
+                case "ad": Appodeal.cache(Appodeal.INTERSTITIAL | 128); Frame(); break;
+                case "show": Console.Write(Show()); break;
+                default: Press(w[0], w.Length > 1 ? w[1] : null); break;
+            }
+        }
+        catch (Exception e) when (e is NullReferenceException || e is ArgumentNullException || e is FormatException || e is IndexOutOfRangeException)
+        {
+            Console.WriteLine("Can't run '" + line + "': no such object, or a missing number");
         }
         return !Quit;
     }
