@@ -72,7 +72,7 @@ namespace UnityEngine
             copy.transform.eulerAngles = source.transform.eulerAngles;
             copy.transform.localScale = source.transform.localScale;
             foreach (Component c in source.components.Where(c => c is not Transform))
-                map[c] = copy.Add(c.CopyFor(copy));
+                map[c] = copy.Add(c.Copy());
             foreach (Transform child in source.transform.children.ToArray())
                 CloneTree(child.gameObject, copy.transform, map);
             return copy;
@@ -138,7 +138,7 @@ namespace UnityEngine
         public override string name { get => owner.name; set => owner.name = value; }
         public T GetComponent<T>() => owner.GetComponent<T>();
 
-        internal virtual Component CopyFor(GameObject go) => (Component)MemberwiseClone();
+        internal virtual Component Copy() => (Component)MemberwiseClone();
     }
 
     public class Behaviour : Component
@@ -146,9 +146,9 @@ namespace UnityEngine
         public bool enabled = true;
         internal bool started;
 
-        internal override Component CopyFor(GameObject go)
+        internal override Component Copy()
         {
-            var copy = (Behaviour)base.CopyFor(go);
+            var copy = (Behaviour)base.Copy();
             copy.started = false;
             return copy;
         }
