@@ -96,16 +96,8 @@ public class Host
         if (targets.Count == 0) Console.WriteLine("No active button calls " + button);
         foreach (var (b, m) in targets)
         {
-            object[] args = m.GetParameters().Select(p => p.ParameterType == typeof(int)
-                ? (object)int.Parse(argument, CultureInfo.InvariantCulture) : argument).ToArray();
-            try
-            {
-                m.Invoke(b, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                Console.Error.WriteLine(e.InnerException);
-            }
+            Engine.Send(b, method, m.GetParameters().Any(p => p.ParameterType == typeof(int))
+                ? int.Parse(argument, CultureInfo.InvariantCulture) : argument);
         }
         Frame();
     }

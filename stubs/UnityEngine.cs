@@ -23,7 +23,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T clone = Clone(original, null);
-            Transform t = (clone as GameObject)?.transform ?? ((Component)(Object)clone).transform;
+            Transform t = ObjectOf(clone).transform;
             t.position = position;
             t.eulerAngles = rotation.eulerAngles;
             return clone;
@@ -31,11 +31,13 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Clone(original, parent);
 
+        static GameObject ObjectOf(Object o) => o as GameObject ?? ((Component)o).gameObject;
+
         /// <summary>Copies the original's object with its children and components; references that lead
         /// inside the original are pointed at the copy's own parts.</summary>
         static T Clone<T>(T original, Transform parent) where T : Object
         {
-            GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            GameObject source = ObjectOf(original);
             var map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(source, parent, map);
             copy.name = source.name + "(Clone)";
@@ -231,8 +233,9 @@ namespace UnityEngine
         /// <summary>The objects of the loaded scene, for the host.</summary>
         public static IReadOnlyList<GameObject> Objects => GameObject.scene;
 
-        /// <summary>Calls a message by name, private or public, as Unity does; a script's exception is logged.</summary>
-        internal static void Send(MonoBehaviour target, string message, object argument = null)
+        /// <summary>Calls a message by name, private or public, as Unity does; a script's exception is logged.
+        /// The host presses buttons through it too.</summary>
+        public static void Send(MonoBehaviour target, string message, object argument = null)
         {
             var key = (target.GetType(), message);
             if (!messages.TryGetValue(key, out MethodInfo method))
@@ -254,7 +257,7 @@ namespace UnityEngine
         static void Run(GameObject[] objects, string message)
         {
             foreach (MonoBehaviour b in Behaviours(objects))
-                if (b.started && b.enabled && !b.gameObject.destroyed && b.gameObject.activeInHierarchy)
+                if (b.started && b.enabled && b.gameObject.activeInHierarchy)
                     Send(b, message);
         }
 
