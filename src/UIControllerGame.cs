@@ -31,6 +31,7 @@ public class UIControllerGame : MonoBehaviour
 
 	int timer;
 	float timer2 = 4;
+	int bestScore;
 
 
 	void Start ()
@@ -45,6 +46,7 @@ public class UIControllerGame : MonoBehaviour
 		isGameStop = false;
 		isPlayerEnd = false;
 		int a = WinMoney = Ushibov = Perelomov = ScoreGamePlay = ScoreGame = 0;
+		bestScore = PlayerPrefs.GetInt ("BestScore" + LVLName);
 
 		PanelMain.SetActive (true);
 		EndPanel.SetActive (false);
@@ -175,9 +177,8 @@ public class UIControllerGame : MonoBehaviour
 		EndPanel.SetActive (true);
 		PanelMain.SetActive (false);
 
-		// Since the best score is saved live, this test is true whenever the round tied or set the
-		// best.
-		if (PlayerPrefs.GetInt ("BestScore" + LVLName) <= ScoreGame) {
+		// The best score is saved live, so the round is compared with the best it started with.
+		if (bestScore < ScoreGame) {
 			NewRecordText.SetActive (true);
 			NewRecord.isNewRecord = true;
 		}
