@@ -118,7 +118,7 @@ namespace UnityEngine
                     values = new Dictionary<string, object>();
                     if (File.Exists(FilePath))
                         foreach (string[] p in File.ReadAllLines(FilePath).Select(l => l.Split('\t')))
-                            values[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : float.Parse(p[2], CultureInfo.InvariantCulture);
+                            values[p[0]] = p[1] == "i" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : float.Parse(p[2], CultureInfo.InvariantCulture);
                 }
                 return values;
             }
