@@ -70,7 +70,7 @@ public class Host
                 case "hit": Hit(w[1], F(2), w.Length > 3 && w[3] == "ground"); break;
                 case "move": Find(w[1]).transform.position = new Vector3(F(2), F(3), 0); Frame(); break;
                 case "slide": Get<Slider>(w[1]).value = F(2); Frame(); break;
-                case "ad": Appodeal.cache(Appodeal.INTERSTITIAL | 128); Frame(); break;
+                case "ad": Appodeal.cache(Appodeal.INTERSTITIAL | Appodeal.REWARDED_VIDEO); Frame(); break;
                 case "show": Console.Write(Show()); break;
                 default: Press(w[0], w.Length > 1 ? w[1] : null); break;
             }

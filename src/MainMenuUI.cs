@@ -142,8 +142,7 @@ public class MainMenuUI : MonoBehaviour, IRewardedVideoAdListener
 
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            // 128 is the ad type passed to Appodeal for rewarded video everywhere in this class.
-            if (Appodeal.isLoaded(128))
+            if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
             {
                 ShowAds.SetActive(true);
             }
@@ -166,7 +165,7 @@ public class MainMenuUI : MonoBehaviour, IRewardedVideoAdListener
             j += 1 * Time.deltaTime;
             if(j >= 20)
             {
-                if (Appodeal.isLoaded(128))
+                if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
                 {
                     ShowAds.SetActive(true);
                 }
@@ -276,16 +275,16 @@ public class MainMenuUI : MonoBehaviour, IRewardedVideoAdListener
     /// </summary>
     public void OpenSlots()
     {
-        Appodeal.show(128);
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
         ShowAds.SetActive(false);
         PanelSlots.SetActive(true);
     }
 
     public void ShowADS()
     {
-        if (Appodeal.isLoaded(128))
+        if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
         {
-            Appodeal.show(128);
+            Appodeal.show(Appodeal.REWARDED_VIDEO);
             // The 500 coins are added as soon as show is called, not when the video finishes, so
             // closing the ad early still pays out.
             PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + 500);

@@ -20,7 +20,7 @@ namespace AppodealAds.Unity.Api
     public static class Appodeal
     {
         public const int INTERSTITIAL = 3;
-        const int RewardedVideo = 128;
+        public const int REWARDED_VIDEO = 128;
 
         static IRewardedVideoAdListener rewardedListener;
         static int loadedTypes;
@@ -31,7 +31,7 @@ namespace AppodealAds.Unity.Api
         public static void cache(int adTypes)
         {
             loadedTypes |= adTypes;
-            if ((adTypes & RewardedVideo) != 0) rewardedListener?.onRewardedVideoLoaded(false);
+            if ((adTypes & REWARDED_VIDEO) != 0) rewardedListener?.onRewardedVideoLoaded(false);
         }
 
         public static bool isLoaded(int adTypes) => adTypes != 0 && (loadedTypes & adTypes) == adTypes;
@@ -41,7 +41,7 @@ namespace AppodealAds.Unity.Api
         {
             if (!isLoaded(adTypes)) return false;
             loadedTypes &= ~adTypes;
-            if (adTypes == RewardedVideo && rewardedListener != null)
+            if (adTypes == REWARDED_VIDEO && rewardedListener != null)
             {
                 rewardedListener.onRewardedVideoShown();
                 rewardedListener.onRewardedVideoFinished(1, "reward");

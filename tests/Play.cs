@@ -21,7 +21,7 @@ public abstract class Play : IDisposable
         Time.timeScale = 1;
         SplashUpDown.startTimer = false;
         Appodeal.show(Appodeal.INTERSTITIAL);
-        Appodeal.show(128);
+        Appodeal.show(Appodeal.REWARDED_VIDEO);
     }
 
     protected static T Get<T>(string name) => Host.Get<T>(name);
