@@ -171,7 +171,7 @@ public class StickmanPart : MonoBehaviour
 					if (isHead) {
 
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject aa = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
@@ -187,7 +187,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isHend1) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject aa = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -199,7 +199,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isHend2) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject f = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -211,7 +211,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isLeg1) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject a = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -223,7 +223,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isLeg2) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject a = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -235,7 +235,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isBody) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject a = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -298,7 +298,7 @@ public class StickmanPart : MonoBehaviour
 					FXPL.isPer = true;
 					if (isHead) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject aa = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -311,7 +311,7 @@ public class StickmanPart : MonoBehaviour
 					if (isHend1) {
 
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject aa = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -323,7 +323,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isHend2) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject f = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -335,7 +335,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isLeg1) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject a = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -347,7 +347,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isLeg2) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject a = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();
@@ -359,7 +359,7 @@ public class StickmanPart : MonoBehaviour
 					}
 					if (isBody) {
 						if (PlayerPrefs.GetInt ("Blood") == 0) {
-							GameObject a = Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
+							Instantiate (Resources.Load<GameObject> ("Blood"), coll.contacts [0].point, Quaternion.identity);
 						}
 						MyGO.GetComponent<SpriteRenderer> ().sprite = Perelom;
 						DoSlowMotion ();

@@ -40,7 +40,7 @@ public class Turel : MonoBehaviour
 			if (isShoot < MaxShoot && isShooting) {
 				time += 1 * Time.deltaTime;
 				if (time > timeMax) {
-					Transform a = Instantiate (bullet, Spawn.position, Spawn.transform.rotation);
+					Instantiate (bullet, Spawn.position, Spawn.transform.rotation);
 
 
 					// The shot sound plays only while the stored "BGM" setting is 0.

@@ -46,7 +46,7 @@ public class TurelGun : MonoBehaviour
 				ShootAnim.SetActive (true);
 				time += 1 * Time.deltaTime;
 				if (time > timeMax) {
-					Transform a = Instantiate (bullet, Spawn.position, Spawn.transform.rotation);
+					Instantiate (bullet, Spawn.position, Spawn.transform.rotation);
 
 					isShoot++;
 					time = 0;

@@ -45,7 +45,7 @@ public class UIControllerGame : MonoBehaviour
 		isGameStart = false;
 		isGameStop = false;
 		isPlayerEnd = false;
-		int a = WinMoney = Ushibov = Perelomov = ScoreGamePlay = ScoreGame = 0;
+		WinMoney = Ushibov = Perelomov = ScoreGamePlay = ScoreGame = 0;
 		bestScore = PlayerPrefs.GetInt ("BestScore" + LVLName);
 
 		PanelMain.SetActive (true);
