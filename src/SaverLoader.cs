@@ -59,7 +59,7 @@ public class SaverLoader : MonoBehaviour {
             rot.y = float.Parse(instance.Attribute("yR").Value, CultureInfo.InvariantCulture);
             rot.z = float.Parse(instance.Attribute("zR").Value, CultureInfo.InvariantCulture);
 
-            GameObject LoadObj = Instantiate(Resources.Load<GameObject>(instance.Value), pos, Quaternion.identity) as GameObject;
+            GameObject LoadObj = Instantiate(Resources.Load<GameObject>(instance.Value), pos, Quaternion.identity);
             LoadObj.transform.eulerAngles = rot;
         }
     }

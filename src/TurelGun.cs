@@ -26,8 +26,8 @@ public class TurelGun : MonoBehaviour
 	void Update ()
 	{
 		if (!UIControllerGame.isGameStop && UIControllerGame.isGameStart) {
-			RaycastHit2D hit = Physics2D.Linecast (((StartCast * Spawn.transform.right + Spawn.position)), (EndCast * Spawn.transform.right + Spawn.position));
-			Debug.DrawLine (((StartCast * Spawn.transform.right + Spawn.position)), (EndCast * Spawn.transform.right + Spawn.position));
+			RaycastHit2D hit = Physics2D.Linecast ((StartCast * Spawn.transform.right + Spawn.position), (EndCast * Spawn.transform.right + Spawn.position));
+			Debug.DrawLine ((StartCast * Spawn.transform.right + Spawn.position), (EndCast * Spawn.transform.right + Spawn.position));
 
 			if (hit.collider != null) {
 				if (hit.collider.gameObject.tag == "Player" || hit.collider.gameObject.tag == "Parts") {
